@@ -607,7 +607,7 @@ namespace Ionic.Zip
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public BufferState()
 			{
-				EnsureInitialized();
+				InitializeStatics();
 			}
 		}
 	}

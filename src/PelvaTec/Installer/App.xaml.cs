@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace PelvaTec.Installer
+{
+    public partial class App : Application
+    {
+    }
+}

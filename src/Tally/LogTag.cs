@@ -1,0 +1,8 @@
+namespace Tally
+{
+    public enum LogTag
+    {
+        INFO,
+        ERROR
+    }
+}
