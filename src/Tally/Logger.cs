@@ -43,7 +43,7 @@ namespace Tally
                 DateTime lastEntry = DateTime.Now;
                 if (File.Exists(LogPath) && lines != null && lines.Length > 0)
                 {
-                    lastEntry = DateTime.Parse(lines.Last().Split('\t').First());
+                    lastEntry = DateTime.Parse(lines.Last().Split('\t').First().TrimStart('['));
                 }
                 TimeSpan span = DateTime.Now - lastEntry;
                 // (int) truncates, so a marker follows only after at least one whole day: 1.9 days

@@ -40,5 +40,19 @@ namespace PelvaTec.Installer.Tests
             Assert.Equal(new[] { "test line" }, WaitForLine("..\\log.txt", "test line"));
             File.Delete("..\\log.txt");
         }
+
+        [Fact]
+        public void WritesANewMarkerOnlyAfterADay()
+        {
+            File.WriteAllLines(Logger.LogPath, new[] { Marker, $"[{DateTime.Now.AddDays(-2)}\tINFO]\told" });
+            Logger.Log("new");
+            string[] lines = File.ReadAllLines(Logger.LogPath);
+            Assert.Equal(4, lines.Length);
+            Assert.Equal(Marker, lines[2]);
+            Assert.EndsWith("\tINFO]\tnew", lines[3]);
+
+            Logger.Log("again");
+            Assert.Equal(2, File.ReadAllLines(Logger.LogPath).Count(l => l == Marker));
+        }
     }
 }
