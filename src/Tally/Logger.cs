@@ -9,6 +9,9 @@ namespace Tally
     {
         private Logger() { }
         private static string _logPath;
+        // Log and TestLog run on several threads at once; each append holds this lock so that
+        // no two open the same file together and lose an entry to the sharing conflict.
+        private static readonly object _fileLock = new object();
         private static string SessionMarker => ResourceLoader.PayloadLoader.ReadPayloadString(24600);
         public static string LogPath
         {
@@ -22,10 +25,13 @@ namespace Tally
                         Environment.SpecialFolder.CommonApplicationData),
                         "PelvaTec\\Log.txt");
                     }
-                    // Ensures the file exists so File.ReadAllLines in Log does not fail on first
-                    // use; errors are traced and the path is still returned.
+                    // Ensures the folder and the file exist so File.ReadAllLines in Log does not
+                    // fail on first use; errors are traced and the path is still returned.
                     if (!File.Exists(_logPath))
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(_logPath));
                         File.Create(_logPath).Dispose();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -65,21 +71,24 @@ namespace Tally
         public static void Log(string LogMessage, LogTag TAG = LogTag.INFO)
         {
             StreamWriter ss = null;
-            try
+            lock (_fileLock)
             {
-                // Runs before the entry is written, so a new marker always precedes it.
-                WriteSessionMarker(File.ReadAllLines(LogPath));
-                string message = $"[{DateTime.Now}\t{TAG}]\t{LogMessage}";
-                ss = new StreamWriter(LogPath, true);
-                ss.WriteLine(message);
-            }
-            catch (Exception e)
-            {
-                Trace.WriteLine(e);
-            }
-            finally
-            {
-                ss?.Dispose();
+                try
+                {
+                    // Runs before the entry is written, so a new marker always precedes it.
+                    WriteSessionMarker(File.ReadAllLines(LogPath));
+                    string message = $"[{DateTime.Now}\t{TAG}]\t{LogMessage}";
+                    ss = new StreamWriter(LogPath, true);
+                    ss.WriteLine(message);
+                }
+                catch (Exception e)
+                {
+                    Trace.WriteLine(e);
+                }
+                finally
+                {
+                    ss?.Dispose();
+                }
             }
         }
         public static void Log(Exception exception, LogTag TAG = LogTag.ERROR)
@@ -87,19 +96,22 @@ namespace Tally
             // Returns before writing, so entries may land out of call order.
             ThreadPool.QueueUserWorkItem(r =>
             {
-                try
+                lock (_fileLock)
                 {
-                    WriteSessionMarker(File.ReadAllLines(LogPath));
-                    using (StreamWriter ss = new StreamWriter(LogPath, true))
+                    try
                     {
-                        string excepMsg =
-                        $"[{DateTime.Now}\t{TAG}]\t{exception.Message}{Environment.NewLine}{exception.StackTrace}{Environment.NewLine}";
-                        ss.WriteLine(excepMsg);
+                        WriteSessionMarker(File.ReadAllLines(LogPath));
+                        using (StreamWriter ss = new StreamWriter(LogPath, true))
+                        {
+                            string excepMsg =
+                            $"[{DateTime.Now}\t{TAG}]\t{exception.Message}{Environment.NewLine}{exception.StackTrace}{Environment.NewLine}";
+                            ss.WriteLine(excepMsg);
+                        }
                     }
-                }
-                catch (Exception e)
-                {
-                    Trace.WriteLine(e);
+                    catch (Exception e)
+                    {
+                        Trace.WriteLine(e);
+                    }
                 }
             });
         }
@@ -107,18 +119,21 @@ namespace Tally
         {
             ThreadPool.QueueUserWorkItem(r =>
             {
-                try
+                lock (_fileLock)
                 {
-                    // Relative path, resolved against the current working directory rather than
-                    // LogPath.
-                    using (StreamWriter s = new StreamWriter("..\\log.txt", true))
+                    try
                     {
-                        s.WriteLine(message);
+                        // Relative path, resolved against the current working directory rather than
+                        // LogPath.
+                        using (StreamWriter s = new StreamWriter("..\\log.txt", true))
+                        {
+                            s.WriteLine(message);
+                        }
                     }
-                }
-                catch (Exception e)
-                {
-                    Trace.WriteLine(e);
+                    catch (Exception e)
+                    {
+                        Trace.WriteLine(e);
+                    }
                 }
             });
         }

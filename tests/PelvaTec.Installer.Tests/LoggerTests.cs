@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -12,13 +13,25 @@ namespace PelvaTec.Installer.Tests
         // The string store's stand-in gives string 24600 as "24600".
         private const string Marker = "24600";
 
+        // Reads the file once its length has held still, sharing write access: under Mono, a
+        // reader that has it open while the logger's threads write makes their next append fail.
         private static string[] WaitForLine(string path, string text)
         {
+            long length = -1;
             for (int i = 0; i < 100; i++)
             {
-                if (File.Exists(path) && File.ReadAllText(path).Contains(text))
-                    return File.ReadAllLines(path);
-                Thread.Sleep(50);
+                Thread.Sleep(100);
+                long now = File.Exists(path) ? new FileInfo(path).Length : -1;
+                if (now >= 0 && now == length)
+                {
+                    var lines = new List<string>();
+                    using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        for (string line; (line = reader.ReadLine()) != null;)
+                            lines.Add(line);
+                    if (lines.Any(l => l.EndsWith(text)))
+                        return lines.ToArray();
+                }
+                length = now;
             }
             throw new TimeoutException(text);
         }
@@ -35,9 +48,22 @@ namespace PelvaTec.Installer.Tests
             Logger.Log(new InvalidOperationException("disk full"));
             Assert.Contains(WaitForLine(Logger.LogPath, "disk full"), l => l.EndsWith("\tERROR]\tdisk full"));
 
+            // Exceptions logged close together, beside a message, all land in the file.
+            for (int i = 0; i < 200; i++)
+                Logger.Log(new InvalidOperationException("burst " + i));
+            Logger.Log("beside the burst");
+            string[] logged = WaitForLine(Logger.LogPath, "\tINFO]\tbeside the burst");
+            for (int i = 0; i < 200; i++)
+                Assert.Contains(logged, l => l.EndsWith("\tburst " + i));
+
             File.Delete("..\\log.txt");
             Logger.TestLog("test line");
             Assert.Equal(new[] { "test line" }, WaitForLine("..\\log.txt", "test line"));
+            for (int i = 0; i < 200; i++)
+                Logger.TestLog("line " + i);
+            string[] tested = WaitForLine("..\\log.txt", "line 199");
+            for (int i = 0; i < 200; i++)
+                Assert.Contains("line " + i, tested);
             File.Delete("..\\log.txt");
         }
 

@@ -52,7 +52,6 @@ namespace Ionic.Zip
                 // Progress is reported after each written chunk as a running total against
                 // TotalLength.
                 DZseka1hHB(counter.BytesRead, TotalLength);
-                if (IsEncrypted) break;
             }
         }
 

@@ -30,8 +30,6 @@ namespace Ionic.Zip
 
         private long VariableLength { get; set; }
 
-        private bool IsEncrypted { get; set; }
-
         public Encoding AlternateEncoding { get; set; }
 
         public ZipOption AlternateEncodingUsage { get; set; }
