@@ -5,7 +5,6 @@ using System.Text;
 using App.Streams;
 using ObjectHelpers;
 using Xunit;
-using yMh00TtKnkAXaZ7uPi4;
 
 namespace PelvaTec.Installer.Tests
 {

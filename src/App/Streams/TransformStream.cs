@@ -14,7 +14,7 @@ namespace App.Streams
 
         private object innerStream;
 
-        private yMh00TtKnkAXaZ7uPi4.TransformMode mode;
+        private TransformMode mode;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int Read(byte[] buffer, int offset, int count)
@@ -25,7 +25,7 @@ namespace App.Streams
 
             // Direction is checked first, so a write-mode stream refuses Read even when the
             // arguments are valid.
-            if (mode == yMh00TtKnkAXaZ7uPi4.TransformMode.Write) throw new NotSupportedException(ResourceLoader.PayloadLoader.ReadPayloadString(7668));
+            if (mode == TransformMode.Write) throw new NotSupportedException(ResourceLoader.PayloadLoader.ReadPayloadString(7668));
 
             if (null == buffer) throw new ArgumentNullException(ResourceLoader.PayloadLoader.ReadPayloadString(5220));
 
@@ -52,7 +52,7 @@ namespace App.Streams
 
             byte[] input = default(byte[]);
 
-            if (mode == yMh00TtKnkAXaZ7uPi4.TransformMode.Read) throw new NotSupportedException(ResourceLoader.PayloadLoader.ReadPayloadString(7750));
+            if (mode == TransformMode.Read) throw new NotSupportedException(ResourceLoader.PayloadLoader.ReadPayloadString(7750));
 
             if (null == buffer) throw new ArgumentNullException(ResourceLoader.PayloadLoader.ReadPayloadString(5220));
 
@@ -76,7 +76,7 @@ namespace App.Streams
             ((Stream)innerStream).Write(output, 0, output.Length);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public TransformStream(Stream stream, ObjectHelpers.BlockTransform blockTransform, yMh00TtKnkAXaZ7uPi4.TransformMode transformMode)
+        public TransformStream(Stream stream, ObjectHelpers.BlockTransform blockTransform, TransformMode transformMode)
         {
             transform = blockTransform;
 
@@ -90,7 +90,7 @@ namespace App.Streams
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return (mode == yMh00TtKnkAXaZ7uPi4.TransformMode.Read);
+                return (mode == TransformMode.Read);
             }
         }
 
@@ -108,7 +108,7 @@ namespace App.Streams
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return (mode == yMh00TtKnkAXaZ7uPi4.TransformMode.Write);
+                return (mode == TransformMode.Write);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

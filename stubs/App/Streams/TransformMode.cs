@@ -1,5 +1,5 @@
 // Stand-in for the protected build's direction of a TransformStream.
-namespace yMh00TtKnkAXaZ7uPi4
+namespace App.Streams
 {
     internal enum TransformMode
     {
