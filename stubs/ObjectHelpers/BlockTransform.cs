@@ -23,7 +23,7 @@ namespace ObjectHelpers
         }
 
         // Encrypts the first count bytes of data into a new array; data is not changed.
-        internal byte[] t1KwlVSvaY(byte[] data, int count)
+        internal byte[] Encrypt(byte[] data, int count)
         {
             byte[] result = new byte[count];
             for (int i = 0; i < count; i++)
@@ -35,7 +35,7 @@ namespace ObjectHelpers
         }
 
         // Decrypts the first count bytes of data into a new array; data is not changed.
-        internal byte[] HEXwSlDRlY(byte[] data, int count)
+        internal byte[] Decrypt(byte[] data, int count)
         {
             byte[] result = new byte[count];
             for (int i = 0; i < count; i++)

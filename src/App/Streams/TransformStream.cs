@@ -10,9 +10,9 @@ namespace App.Streams
     /// </summary>
     internal class TransformStream : Stream
     {
-        private object transform;
+        private BlockTransform transform;
 
-        private object innerStream;
+        private Stream innerStream;
 
         private TransformMode mode;
 
@@ -21,7 +21,7 @@ namespace App.Streams
         {
             byte[] data = default(byte[]);
 
-            int i = default(int), count0 = default(int);
+            int i = default(int), bytesRead = default(int);
 
             // Direction is checked first, so a write-mode stream refuses Read even when the
             // arguments are valid.
@@ -33,15 +33,15 @@ namespace App.Streams
             // its start, whatever the caller's offset.
             data = new byte[count];
 
-            count0 = ((Stream)innerStream).Read(data, 0, count);
+            bytesRead = innerStream.Read(data, 0, count);
 
-            data = ((ObjectHelpers.BlockTransform)transform).HEXwSlDRlY(data, count0);
+            data = transform.Decrypt(data, bytesRead);
 
-            // Only the count0 bytes actually read are copied back, so a short read passes through
+            // Only the bytes actually read are copied back, so a short read passes through
             // and 0 still signals end of stream.
-            for (i = 0; i < count0; ++i) buffer[offset + i] = data[i];
+            for (i = 0; i < bytesRead; ++i) buffer[offset + i] = data[i];
 
-            return count0;
+            return bytesRead;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Write(byte[] buffer, int offset, int count)
@@ -71,12 +71,12 @@ namespace App.Streams
             else input = buffer;
 
             // The whole transform result is written, even when its length differs from count.
-            output = ((ObjectHelpers.BlockTransform)transform).t1KwlVSvaY(input, count);
+            output = transform.Encrypt(input, count);
 
-            ((Stream)innerStream).Write(output, 0, output.Length);
+            innerStream.Write(output, 0, output.Length);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public TransformStream(Stream stream, ObjectHelpers.BlockTransform blockTransform, TransformMode transformMode)
+        public TransformStream(Stream stream, BlockTransform blockTransform, TransformMode transformMode)
         {
             transform = blockTransform;
 
