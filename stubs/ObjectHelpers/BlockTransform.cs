@@ -46,7 +46,7 @@ namespace ObjectHelpers
             return result;
         }
 
-        internal static object aVawWwxIay(object first, object second)
+        internal static object JoinObjects(object first, object second)
         {
             throw new NotSupportedException();
         }

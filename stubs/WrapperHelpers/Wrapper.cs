@@ -15,17 +15,17 @@ namespace WrapperHelpers
             throw new NotSupportedException();
         }
 
-        internal object t8nY2bh5PT()
+        internal object GetWrappedValue()
         {
             throw new NotSupportedException();
         }
 
-        internal object PYwYEfJ9vs()
+        internal object GetWrappedObject()
         {
             throw new NotSupportedException();
         }
 
-        internal object dfuYjr3i8b()
+        internal object GetWrappedStream()
         {
             throw new NotSupportedException();
         }

@@ -18,7 +18,7 @@ namespace Ionic.Zip
         private void CopyEntryData(Stream s)
         {
             byte[] buffer = new byte[BufferSize];
-            CountingStream counter = new CountingStream(iyNo2oHbK3());
+            CountingStream counter = new CountingStream(GetEntryStream());
             // The source is positioned with the old DataStartOffset before it is overwritten
             // below, so the two steps must stay in this order.
             counter.Seek(DataStartOffset, SeekOrigin.Begin);
@@ -51,7 +51,7 @@ namespace Ionic.Zip
                 remain -= n;
                 // Progress is reported after each written chunk as a running total against
                 // TotalLength.
-                DZseka1hHB(counter.BytesRead, TotalLength);
+                ReportProgress(counter.BytesRead, TotalLength);
             }
         }
 
@@ -107,13 +107,13 @@ namespace Ionic.Zip
         internal static object FormatString(object format, object arg) => string.Format((string)format, arg);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static System.DateTime ToDateTime(int value) => SystemHelper.lJO03rtMvthgdi7O6qD.ILFwrLPgTs(value);
+        internal static System.DateTime ToDateTime(int value) => SystemHelper.ValueHelper.ToDateTime(value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsEmptyString(object text) => string.IsNullOrEmpty((string)text);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static System.DateTime ConvertToUtc(System.DateTime time) => SystemHelper.lJO03rtMvthgdi7O6qD.of5wReGmWM(time);
+        internal static System.DateTime ConvertToUtc(System.DateTime time) => SystemHelper.ValueHelper.ConvertToUtc(time);
 
         /// <summary>
         /// DateTime == compares ticks only and ignores Kind, so a local and a UTC value with equal
@@ -123,10 +123,10 @@ namespace Ionic.Zip
         internal static bool DateTimesEqual(System.DateTime first, System.DateTime second) => first == second;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetWrappedValue(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).t8nY2bh5PT();
+        internal static object GetWrappedValue(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).GetWrappedValue();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CombineObjects(object first, object second) => EaBw0UadQv(first, second);
+        internal static object CombineObjects(object first, object second) => CombineObjectsCore(first, second);
 
         /// <summary>
         /// This is an ordinal comparison, and two nulls compare equal.
@@ -138,10 +138,10 @@ namespace Ionic.Zip
         internal static void RemoveEntryFromFile(object zip, object entry) => ((ZipFile)zip).RemoveEntry((ZipEntry)entry);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InsertEntry(object zip, object name, object entry) => ((ZipFile)zip).YDOKAHdWOu((string)name, (ZipEntry)entry);
+        internal static void InsertEntry(object zip, object name, object entry) => ((ZipFile)zip).InsertEntry((string)name, (ZipEntry)entry);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void CommitChanges(object zip) => ((ZipFile)zip).kReK0q8hoH();
+        internal static void CommitChanges(object zip) => ((ZipFile)zip).CommitChanges();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEncodingByName(object name) => System.Text.Encoding.GetEncoding((string)name);
@@ -156,10 +156,10 @@ namespace Ionic.Zip
         internal static object CombinePaths(object first, object second) => System.IO.Path.Combine((string)first, (string)second);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object NormalizePath(object path) => SystemHelper.lJO03rtMvthgdi7O6qD.NsLwELU5yW(path);
+        internal static object NormalizePath(object path) => SystemHelper.ValueHelper.NormalizePath(path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object AddEntrySource(object zip, ZipEntrySource source, object name, object path) => SVkeUce0Qi(zip, source, name, path);
+        internal static object AddEntrySource(object zip, ZipEntrySource source, object name, object path) => AddEntrySourceCore(zip, source, name, path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static System.DateTime GetUtcNow() => System.DateTime.UtcNow;
@@ -193,13 +193,13 @@ namespace Ionic.Zip
         internal static object ConcatStrings(object first, object second) => string.Concat((string)first, (string)second);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetBoolOption(object zip, bool value) => ((ZipFile)zip).pvrCv5gGWU(value);
+        internal static void SetBoolOption(object zip, bool value) => ((ZipFile)zip).SetBoolOption(value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetEntryAt(object zip, uint index) => ((ZipFile)zip).bSiKzKn5k8(index);
+        internal static object GetEntryAt(object zip, uint index) => ((ZipFile)zip).GetEntryAt(index);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object FinishOutput(object output) => ((ZipOutputStream)output).HYrBFckfdh();
+        internal static object FinishOutput(object output) => ((ZipOutputStream)output).FinishOutput();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static long GetStreamPosition(object stream) => ((Stream)stream).Position;
@@ -211,13 +211,13 @@ namespace Ionic.Zip
         internal static long SeekStream(object stream, long offset, SeekOrigin origin) => ((Stream)stream).Seek(offset, origin);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetEncryptionKeySize(EncryptionAlgorithm algorithm) => a0keeGKcpD(algorithm);
+        internal static int GetEncryptionKeySize(EncryptionAlgorithm algorithm) => GetEncryptionKeySizeCore(algorithm);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool ValidateEntryRange(object zip, object entry, long start, long length) => ((ZipFile)zip).jyWCB1d8gs((ZipEntry)entry, start, length);
+        internal static bool ValidateEntryRange(object zip, object entry, long start, long length) => ((ZipFile)zip).ValidateEntryRange((ZipEntry)entry, start, length);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool ExtractEntryTo(object zip, object entry, object path, bool overwrite) => ((ZipFile)zip).j8JCY9jUAS((ZipEntry)entry, (string)path, overwrite);
+        internal static bool ExtractEntryTo(object zip, object entry, object path, bool overwrite) => ((ZipFile)zip).ExtractEntryTo((ZipEntry)entry, (string)path, overwrite);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static System.IO.FileAttributes GetFileAttributes(object path) => System.IO.File.GetAttributes((string)path);
@@ -226,7 +226,7 @@ namespace Ionic.Zip
         internal static void SetFileAttributes(object path, System.IO.FileAttributes attributes) => System.IO.File.SetAttributes((string)path, attributes);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool NeedsZip64(object zip) => ((ZipFile)zip).hq8CqFIGAk();
+        internal static bool NeedsZip64(object zip) => ((ZipFile)zip).NeedsZip64();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetStatusWriter(object zip) => ((ZipFile)zip).StatusMessageTextWriter;
@@ -235,7 +235,7 @@ namespace Ionic.Zip
         internal static void WriteStatusLine(object writer, object format, object args) => ((TextWriter)writer).WriteLine((string)format, (object[])args);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetWrappedObject(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).PYwYEfJ9vs();
+        internal static object GetWrappedObject(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).GetWrappedObject();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetDirectoryNameOf(object path) => System.IO.Path.GetDirectoryName((string)path);
@@ -302,7 +302,7 @@ namespace Ionic.Zip
         internal static object FormatFourArgs(object format, object first, object second, object third) => string.Format((string)format, first, second, third);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object JoinObjects(object first, object second) => ObjectHelpers.BlockTransform.aVawWwxIay(first, second);
+        internal static object JoinObjects(object first, object second) => ObjectHelpers.BlockTransform.JoinObjects(first, second);
 
         /// <summary>
         /// An empty oldValue throws ArgumentException.
@@ -329,13 +329,13 @@ namespace Ionic.Zip
         internal static object CreateDirectoryAt(object path) => System.IO.Directory.CreateDirectory((string)path);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool CheckFlag(int value) => opker06fTp(value);
+        internal static bool CheckFlag(int value) => CheckFlagCore(value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetEntryStream(object entry) => ((ZipEntry)entry).iyNo2oHbK3();
+        internal static object GetEntryStream(object entry) => ((ZipEntry)entry).GetEntryStream();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool IsValidCode(int value) => rtVwunVmHp(value);
+        internal static bool IsValidCode(int value) => IsValidCodeCore(value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetUtf8Encoding() => System.Text.Encoding.UTF8;
@@ -353,16 +353,16 @@ namespace Ionic.Zip
         internal static object DecodeBytes(object encoding, object bytes, int index, int count) => ((System.Text.Encoding)encoding).GetString((byte[])bytes, index, count);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ResetEntry(object entry) => ((ZipEntry)entry).ps0eIkIkp4();
+        internal static void ResetEntry(object entry) => ((ZipEntry)entry).ResetEntry();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int WriteHeader(object entry, object stream, short cycle) => ((ZipEntry)entry).zwOem5VXpY((Stream)stream, cycle);
+        internal static int WriteHeader(object entry, object stream, short cycle) => ((ZipEntry)entry).WriteHeader((Stream)stream, cycle);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AddEntryInternal(object zip, object entry) => ((ZipFile)zip).gw9CKyW7lf((ZipEntry)entry);
+        internal static void AddEntryInternal(object zip, object entry) => ((ZipFile)zip).AddEntryInternal((ZipEntry)entry);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static long GetInt64At(object bytes, int index) => SystemHelper.lJO03rtMvthgdi7O6qD.kYswT06NSh(bytes, index);
+        internal static long GetInt64At(object bytes, int index) => SystemHelper.ValueHelper.GetInt64At(bytes, index);
 
         /// <summary>
         /// BitConverter reads in machine byte order and throws if fewer than 8 bytes remain from
@@ -372,22 +372,22 @@ namespace Ionic.Zip
         internal static long ToInt64At(object bytes, int index) => BitConverter.ToInt64((byte[])bytes, index);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int CompareStrings(object first, object second) => Pm3eRlwwD7(first, second);
+        internal static int CompareStrings(object first, object second) => CompareStringsCore(first, second);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetWrappedStream(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).dfuYjr3i8b();
+        internal static object GetWrappedStream(object wrapper) => ((WrapperHelpers.Wrapper)wrapper).GetWrappedStream();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetEntryFlag(object zip, bool value, object entry) => ((ZipFile)zip).W7lCCYU1IE(value, (ZipEntry)entry);
+        internal static void SetEntryFlag(object zip, bool value, object entry) => ((ZipFile)zip).SetEntryFlag(value, (ZipEntry)entry);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool IsEqualObject(object first, object second) => yxmeTwJam7(first, second);
+        internal static bool IsEqualObject(object first, object second) => IsEqualObjectCore(first, second);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DisposeResource(object resource) => dxJeQyvr5N(resource);
+        internal static void DisposeResource(object resource) => DisposeResourceCore(resource);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetHashValue(object value) => SystemHelper.lJO03rtMvthgdi7O6qD.daPwVkR2Zd(value);
+        internal static int GetHashValue(object value) => SystemHelper.ValueHelper.GetHashValue(value);
 
         /// <summary>
         /// This needs 4 bytes from index, otherwise it throws.

@@ -36,62 +36,62 @@ namespace Ionic.Zip
 
         public CompressionMethod CompressionMethod { get; set; }
 
-        internal Stream iyNo2oHbK3()
+        internal Stream GetEntryStream()
         {
             throw new NotSupportedException();
         }
 
-        internal void DZseka1hHB(long bytesTransferred, long totalBytes)
+        internal void ReportProgress(long bytesTransferred, long totalBytes)
         {
             throw new NotSupportedException();
         }
 
-        internal void ps0eIkIkp4()
+        internal void ResetEntry()
         {
             throw new NotSupportedException();
         }
 
-        internal int zwOem5VXpY(Stream stream, short cycle)
+        internal int WriteHeader(Stream stream, short cycle)
         {
             throw new NotSupportedException();
         }
 
-        internal static object EaBw0UadQv(object first, object second)
+        internal static object CombineObjectsCore(object first, object second)
         {
             throw new NotSupportedException();
         }
 
-        internal static object SVkeUce0Qi(object zip, ZipEntrySource source, object name, object path)
+        internal static object AddEntrySourceCore(object zip, ZipEntrySource source, object name, object path)
         {
             throw new NotSupportedException();
         }
 
-        internal static int a0keeGKcpD(EncryptionAlgorithm algorithm)
+        internal static int GetEncryptionKeySizeCore(EncryptionAlgorithm algorithm)
         {
             throw new NotSupportedException();
         }
 
-        internal static bool opker06fTp(int value)
+        internal static bool CheckFlagCore(int value)
         {
             throw new NotSupportedException();
         }
 
-        internal static bool rtVwunVmHp(int value)
+        internal static bool IsValidCodeCore(int value)
         {
             throw new NotSupportedException();
         }
 
-        internal static int Pm3eRlwwD7(object first, object second)
+        internal static int CompareStringsCore(object first, object second)
         {
             throw new NotSupportedException();
         }
 
-        internal static bool yxmeTwJam7(object first, object second)
+        internal static bool IsEqualObjectCore(object first, object second)
         {
             throw new NotSupportedException();
         }
 
-        internal static void dxJeQyvr5N(object resource)
+        internal static void DisposeResourceCore(object resource)
         {
             throw new NotSupportedException();
         }

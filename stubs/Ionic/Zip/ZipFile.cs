@@ -25,47 +25,47 @@ namespace Ionic.Zip
             throw new NotSupportedException();
         }
 
-        internal void YDOKAHdWOu(string name, ZipEntry entry)
+        internal void InsertEntry(string name, ZipEntry entry)
         {
             throw new NotSupportedException();
         }
 
-        internal void kReK0q8hoH()
+        internal void CommitChanges()
         {
             throw new NotSupportedException();
         }
 
-        internal void pvrCv5gGWU(bool value)
+        internal void SetBoolOption(bool value)
         {
             throw new NotSupportedException();
         }
 
-        internal ZipEntry bSiKzKn5k8(uint index)
+        internal ZipEntry GetEntryAt(uint index)
         {
             throw new NotSupportedException();
         }
 
-        internal bool jyWCB1d8gs(ZipEntry entry, long start, long length)
+        internal bool ValidateEntryRange(ZipEntry entry, long start, long length)
         {
             throw new NotSupportedException();
         }
 
-        internal bool j8JCY9jUAS(ZipEntry entry, string path, bool overwrite)
+        internal bool ExtractEntryTo(ZipEntry entry, string path, bool overwrite)
         {
             throw new NotSupportedException();
         }
 
-        internal bool hq8CqFIGAk()
+        internal bool NeedsZip64()
         {
             throw new NotSupportedException();
         }
 
-        internal void gw9CKyW7lf(ZipEntry entry)
+        internal void AddEntryInternal(ZipEntry entry)
         {
             throw new NotSupportedException();
         }
 
-        internal void W7lCCYU1IE(bool value, ZipEntry entry)
+        internal void SetEntryFlag(bool value, ZipEntry entry)
         {
             throw new NotSupportedException();
         }

@@ -5,7 +5,7 @@ namespace Ionic.Zip
 {
     public class ZipOutputStream
     {
-        internal object HYrBFckfdh()
+        internal object FinishOutput()
         {
             throw new NotSupportedException();
         }

@@ -4,29 +4,29 @@ using System;
 
 namespace SystemHelper
 {
-    internal static class lJO03rtMvthgdi7O6qD
+    internal static class ValueHelper
     {
-        internal static DateTime ILFwrLPgTs(int value)
+        internal static DateTime ToDateTime(int value)
         {
             throw new NotSupportedException();
         }
 
-        internal static DateTime of5wReGmWM(DateTime time)
+        internal static DateTime ConvertToUtc(DateTime time)
         {
             throw new NotSupportedException();
         }
 
-        internal static object NsLwELU5yW(object path)
+        internal static object NormalizePath(object path)
         {
             throw new NotSupportedException();
         }
 
-        internal static long kYswT06NSh(object bytes, int index)
+        internal static long GetInt64At(object bytes, int index)
         {
             throw new NotSupportedException();
         }
 
-        internal static int daPwVkR2Zd(object value)
+        internal static int GetHashValue(object value)
         {
             throw new NotSupportedException();
         }
