@@ -12,7 +12,7 @@ namespace Ionic.Zip
                 Offset += 4;
                 Cursor -= 4;
                 // Seconds are signed, so a negative value gives a date before the epoch.
-                return ZipEntry.UnixEpoch.AddSeconds((double)seconds);
+                return ZipEntry.UnixEpoch.AddSeconds(seconds);
             }
 
             internal static int ReadInt32(object buffer, int index)

@@ -71,7 +71,7 @@ namespace Ionic.Zip
                 // A hash of 13 gives 13 % 8 + 8 = 13, which is Magenta. Non-negative hashes land
                 // in the bright range 8–15, while a negative hash such as -3 gives 5.
                 Console.ForegroundColor = (ConsoleColor)(threadHash % 8 + 8);
-                WriteConsole(LoadString(14020), (object)threadHash);
+                WriteConsole(LoadString(14020), threadHash);
                 WriteLineConsole(message, args);
                 // The reset is done inside the lock so that another thread's colour is never
                 // cleared midway through its line.
