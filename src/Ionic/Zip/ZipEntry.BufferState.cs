@@ -10,7 +10,7 @@ namespace Ionic.Zip
             {
                 int seconds = ReadInt32(Data, Offset);
                 Offset += 4;
-                Cursor -= 4;
+                RemainingBytes -= 4;
                 // Seconds are signed, so a negative value gives a date before the epoch.
                 return ZipEntry.UnixEpoch.AddSeconds(seconds);
             }

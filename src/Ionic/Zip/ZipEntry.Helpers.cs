@@ -600,7 +600,7 @@ namespace Ionic.Zip
 
 			public int Offset;
 
-			public int Cursor;
+			public int RemainingBytes;
 
 			private static BufferState cachedInstance;
 
