@@ -26,11 +26,11 @@ namespace MvvmCore
     {
       get
       {
-        return IoC.d_ ?? (IoC.d_ = new Dictionary<Type, Type>());
+        return IoC.dependency_ ?? (IoC.dependency_ = new Dictionary<Type, Type>());
       }
     }
 
-    private static Dictionary<Type, Type> d_;
+    private static Dictionary<Type, Type> dependency_;
 
     /// <summary>
     /// isSingleTon true keeps one instance created now, and false stores a mapping that is resolved
